@@ -7,22 +7,11 @@ using Xunit;
 
 namespace Pruebas
 {
-    public class ClientesPruebas : IDisposable
+    public class ClientesPruebas : DirectorioTemporal
     {
-        private string m_strDirectorioAnterior = Environment.CurrentDirectory;
-        private string m_strDirectorio = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
         public ClientesPruebas()
         {
-            Directory.CreateDirectory(m_strDirectorio);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "clientes.txt"), Path.Combine(m_strDirectorio, "clientes.txt"));
-            Environment.CurrentDirectory = m_strDirectorio;
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = m_strDirectorioAnterior;
-            Directory.Delete(m_strDirectorio, true);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "clientes.txt"), "clientes.txt");
         }
 
         [Fact]
