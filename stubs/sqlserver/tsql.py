@@ -483,7 +483,7 @@ class Sesion:
             cursor = self.bd.execute(sql, valores)
             return cursor, cursor.fetchall() if cursor.description else []
         except sqlite3.Error as e:
-            raise self.error_sqlite(e, fichas)
+            raise self.error_sqlite(e, fichas, sql, valores)
         finally:
             while self.temporales:
                 self.bd.execute('DROP TABLE %s' % self.temporales.pop())
@@ -492,14 +492,33 @@ class Sesion:
         fichas = [f if isinstance(f, tuple) else ('pal', f) for f in fichas]
         return self.consulta([('pal', 'select')] + fichas, ambito)[1][0][0]
 
-    def error_sqlite(self, e, fichas):
+    def error_sqlite(self, e, fichas, sql, valores):
         texto, verbo = str(e), fichas[0][1].upper()
         if 'UNIQUE' in texto:
             tabla = texto.split(': ')[1].split('.')[0]
             return ErrorSQL(2627, "Violation of PRIMARY KEY constraint 'PK_%s'. Cannot insert duplicate key in object 'dbo.%s'." % (tabla, tabla), 14)
         if 'FOREIGN KEY' in texto:
-            clase = 'REFERENCE' if verbo == 'DELETE' else 'FOREIGN KEY'
-            return ErrorSQL(547, 'The %s statement conflicted with the %s constraint. The conflict occurred in database "Northwind".' % (verbo, clase))
+            # SQLite no dice qué clave falló: se repite la sentencia con las claves diferidas y
+            # foreign_key_check señala la fila y la clave que quedarían rotas.
+            self.bd.execute('SAVEPOINT clave')
+            self.bd.execute('PRAGMA defer_foreign_keys = ON')
+            try:
+                self.bd.execute(sql, valores)
+                tabla, _, padre, clave = self.bd.execute('PRAGMA foreign_key_check').fetchone()
+            finally:
+                self.bd.execute('PRAGMA defer_foreign_keys = OFF')
+                self.bd.execute('ROLLBACK TO clave')
+                self.bd.execute('RELEASE clave')
+            desde, hacia = next(c[3:5] for c in self.bd.execute('PRAGMA foreign_key_list("%s")' % tabla) if c[0] == clave)
+            definicion = self.bd.execute('SELECT sql FROM sqlite_master WHERE name = ?', (tabla,)).fetchone()[0]
+            nombre = re.search(r'%s\b[^,]*?CONSTRAINT\s+(\w+)' % desde, definicion, re.I)
+            nombre = nombre.group(1) if nombre else 'FK_%s_%s' % (tabla, padre)
+            mismo = 'SAME TABLE ' if tabla == padre else ''
+            if verbo == 'DELETE':
+                detalle = '%sREFERENCE constraint "%s". The conflict occurred in database "Northwind", table "dbo.%s", column \'%s\'' % (mismo, nombre, tabla, desde)
+            else:
+                detalle = 'FOREIGN KEY %sconstraint "%s". The conflict occurred in database "Northwind", table "dbo.%s", column \'%s\'' % (mismo, nombre, padre, hacia)
+            return ErrorSQL(547, 'The %s statement conflicted with the %s.' % (verbo, detalle))
         if 'NOT NULL' in texto:
             tabla, columna = texto.split(': ')[1].split('.')
             return ErrorSQL(515, "Cannot insert the value NULL into column '%s', table 'Northwind.dbo.%s'; column does not allow nulls. %s fails." % (columna, tabla, verbo))
