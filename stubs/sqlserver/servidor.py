@@ -7,7 +7,7 @@ proyecto. Al arrancar crea la base de datos desde Northwind.sql si no existe.
 
 Uso: python3 servidor.py [--base RUTA.db] [--puerto N]
 """
-import argparse, os, socket, struct, sys, threading
+import argparse, os, socket, struct, threading, time
 import tsql
 
 RAIZ = os.path.dirname(os.path.dirname(os.path.dirname(os.path.abspath(__file__))))
@@ -24,10 +24,8 @@ def envchange(tipo, nuevo, viejo=b''):
     return b'\xe3' + struct.pack('<H', len(cuerpo)) + cuerpo
 
 
-def done(estado=0, filas=None, token=0xFD):
-    if filas is not None:
-        estado |= 0x10
-    return bytes([token]) + struct.pack('<HHQ', estado, 0xC1, filas or 0)
+def done(estado=0):
+    return b'\xfd' + struct.pack('<HHQ', estado, 0, 0)
 
 
 # ---------------------------------------------------------------- DER / SPNEGO / NTLM
@@ -52,7 +50,7 @@ def reto_ntlm(negociar):
     banderas = struct.unpack_from('<I', negociar, 12)[0] if len(negociar) >= 16 else 0xe2088237
     banderas = (banderas & ~0x2) | 0x00800000 | 0x00010000
     dominio, equipo = 'NORTHWIND'.encode('utf-16-le'), 'SQLSTANDIN'.encode('utf-16-le')
-    marca = (int(tsql.time.time()) + 11644473600) * 10000000
+    marca = (int(time.time()) + 11644473600) * 10000000
     info = b''
     for tipo, valor in ((2, dominio), (1, equipo), (4, dominio), (3, equipo), (7, struct.pack('<Q', marca))):
         info += struct.pack('<HH', tipo, len(valor)) + valor
@@ -156,18 +154,24 @@ class Conexion:
                 + b'\xad' + struct.pack('<H', len(ack)) + ack + done())
 
     def transaccion(self, datos):
+        """Peticiones de SqlTransaction: empezar (5), confirmar (7) y deshacer (8)."""
         peticion = struct.unpack_from('<H', datos, 0)[0]
-        descriptor = struct.pack('<Q', id(self))
-        if peticion == 5:
-            self.sesion.empezar()
-            return envchange(8, bytes([8]) + descriptor, b'\0') + done()
-        if peticion == 7:
-            self.sesion.confirmar()
-            return envchange(9, b'\0', bytes([8]) + descriptor) + done()
-        if peticion == 8:
-            self.sesion.deshacer()
-            return envchange(10, b'\0', bytes([8]) + descriptor) + done()
-        return done()
+        descriptor = bytes([8]) + struct.pack('<Q', id(self))
+        salida = tsql.Salida()
+        try:
+            if peticion == 5:
+                self.sesion.empezar()
+                salida.datos += envchange(8, descriptor, b'\0')
+            elif peticion == 7:
+                self.sesion.confirmar()
+                salida.datos += envchange(9, b'\0', descriptor)
+            elif peticion == 8:
+                self.sesion.deshacer()
+                salida.datos += envchange(10, b'\0', descriptor)
+        except tsql.ErrorSQL as e:
+            salida.mensaje(e.numero, e.texto, e.clase)
+        salida.fin(0xFD, 0x2 if salida.error else 0)
+        return bytes(salida.datos)
 
 
 def main():

@@ -4,7 +4,7 @@ Separa los lotes en sentencias, ejecuta el control de flujo, las variables, los 
 OPENXML y FOR XML por su cuenta, y deja en SQLite el almacenamiento, las claves y las
 transacciones. Devuelve los resultados ya codificados como fichas TDS.
 """
-import base64, datetime, os, re, sqlite3, struct, sys, time
+import base64, datetime, os, re, sqlite3, struct, sys
 import xml.etree.ElementTree as ET
 from xml.sax.saxutils import escape, quoteattr
 
