@@ -98,9 +98,7 @@ def codificar(info, valor):
             datos = struct.pack('<iI', dias, int(round(segundos * 300)))
         return bytes([len(datos)]) + datos
     if valor is not None and not isinstance(valor, bytes):
-        valor = str(valor).encode('utf-16-le' if t in (0xe7, 0xef, 0x63) else 'cp1252', 'replace')
-    if t in (0x22, 0x23, 0x63):
-        return b'\0' if valor is None else b'\x10' + b'\0' * 16 + b'\0' * 8 + struct.pack('<I', len(valor)) + valor
+        valor = str(valor).encode('utf-16-le' if t in (0xe7, 0xef) else 'cp1252', 'replace')
     if struct.unpack_from('<H', info, 1)[0] == 0xFFFF:
         if valor is None:
             return b'\xff' * 8
