@@ -74,9 +74,9 @@ namespace Pruebas
         }
 
         [Fact]
-        public void LeerUnRegistroCortoDevuelveFalseYUnoLargoSaltaLasLineasDeMas()
+        public void LeerUnRegistroCortoDevuelveFalseYUnoLargoSaltaLasLineasDeMasHastaElFinDelArchivo()
         {
-            File.WriteAllText("clientes.txt", "Corto\n1\n<*>\nLargo\n2\nC/\n1\nP\nT\nextra\nextra\n<*>\nSiguiente\n3\nD\nC\nP\nT\n<*>\n", new UTF8Encoding(false));
+            File.WriteAllText("clientes.txt", "Corto\n1\n<*>\nLargo\n2\nC/\n1\nP\nT\nextra\nextra\n<*>\nSiguiente\n3\nD\nC\nP\nT\n<*>\nSin fin\n4\nD\nC\nP\nT\nextra\n", new UTF8Encoding(false));
             CCliente cliente = new CCliente();
 
             using (FileStream archivo = new FileStream("clientes.txt", FileMode.Open))
@@ -87,6 +87,10 @@ namespace Pruebas
                 Assert.Equal("T", cliente.Telefono);
                 Assert.True(cliente.Leer(archivo, 2));
                 Assert.Equal("Siguiente", cliente.Nombre);
+                Assert.False(cliente.Leer(archivo, 3));
+                Assert.Equal("T", cliente.Telefono);
+                Assert.False(cliente.Leer(archivo, 4));
+                Assert.Equal("", cliente.Nombre);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Xml;
@@ -39,26 +40,69 @@ namespace Pruebas
         }
 
         [Fact]
-        public void LeerCargaTodosLosCamposYLaFotoConSuConexionOConLaDada()
+        public void GrabarLeeLaFotoQueOtroProgramaTieneAbierta()
+        {
+            File.WriteAllBytes("foto.png", Foto);
+            CEmpleado empleado = new CEmpleado(10, "García", "Lucía");
+            empleado.PhotoPath = "foto.png";
+            using (new FileStream("foto.png", FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                empleado.Grabar();
+            }
+
+            Assert.Equal(Foto, Consultar("SELECT Photo FROM Employees WHERE EmployeeID = 10")[0][0]);
+        }
+
+        [Fact]
+        public void LeerCargaTodosLosCamposYLaFotoConSuConexionOConLaDadaYSuTransaccion()
         {
             Grabado();
             CEmpleado leido = new CEmpleado();
             leido.EmployeeID = 10;
-            leido.Leer();
+            Assert.True(leido.Leer());
+            CEmpleado ninguno = new CEmpleado();
+            ninguno.EmployeeID = 99;
+            Assert.False(ninguno.Leer());
             CEmpleado conConexion = new CEmpleado();
             conConexion.EmployeeID = 10;
+            CEmpleado enTransaccion = new CEmpleado();
+            enTransaccion.EmployeeID = 10;
             using (SqlConnection conexion = new SqlConnection("Data Source=(local);Initial Catalog=Northwind;Integrated Security=true"))
             {
                 conexion.Open();
-                conConexion.Leer(conexion);
+                Assert.True(conConexion.Leer(conexion));
+                SqlTransaction transaccion = conexion.BeginTransaction();
+                Assert.True(enTransaccion.Leer(conexion, transaccion));
+                transaccion.Commit();
             }
 
-            foreach (CEmpleado e in new[] { leido, conConexion })
+            foreach (CEmpleado e in new[] { leido, conConexion, enTransaccion })
             {
                 Assert.Equal(new object[] { "García", "Lucía", "Comercial", "Alcalá", new DateTime(1980, 3, 15), new DateTime(1900, 1, 1), 2, "foto.png", "" },
                     new object[] { e.LastName, e.FirstName, e.Title, e.City, e.BirthDate, e.HireDate, e.ReportsTo, e.PhotoPath, e.Region });
                 Assert.Equal(Foto, e.Photo.Value);
             }
+        }
+
+        [Fact]
+        public void SiFallaLaFotoLeerNoCierraLaConexionDadaNiSuTransaccion()
+        {
+            Grabado();
+            // El sustituto de SQL Server guarda los procedimientos en __procedimientos
+            Consultar("DELETE FROM __procedimientos WHERE nombre = 'get_fotoempleado'");
+            CEmpleado empleado = new CEmpleado();
+            empleado.EmployeeID = 10;
+            using (SqlConnection conexion = new SqlConnection("Data Source=(local);Initial Catalog=Northwind;Integrated Security=true"))
+            {
+                conexion.Open();
+                SqlTransaction transaccion = conexion.BeginTransaction();
+                empleado.Leer(conexion, transaccion);
+                Assert.Equal(ConnectionState.Open, conexion.State);
+                transaccion.Commit();
+            }
+
+            Assert.Equal("García", empleado.LastName);
+            Assert.True(empleado.Photo.IsNull);
         }
 
         [Fact]

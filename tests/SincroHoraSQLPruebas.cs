@@ -11,10 +11,10 @@ namespace Pruebas
         /// Ejecuta el programa como el README y devuelve su salida y lo que el sustituto de
         /// kernel32 escribió en la salida de error.
         /// </summary>
-        private static string[] Sincronizar(string strArgumento)
+        private static string[] Sincronizar(string strArgumento, string strAntes = "")
         {
             ProcessStartInfo inicio = new ProcessStartInfo(Path.Combine(Raiz, "stubs/sqlserver/con-servidor.sh"),
-                "mono \"" + Path.Combine(Raiz, "005_SincroHoraSQL/bin/Debug/SincroHoraSQL.exe") + "\" " + strArgumento);
+                strAntes + "mono \"" + Path.Combine(Raiz, "005_SincroHoraSQL/bin/Debug/SincroHoraSQL.exe") + "\" " + strArgumento);
             inicio.UseShellExecute = false;
             inicio.RedirectStandardOutput = true;
             inicio.RedirectStandardError = true;
@@ -38,6 +38,15 @@ namespace Pruebas
             Match hora = Regex.Match(resultado[0], @"^En el servidor hoy es (\S+) a las (\S+)\r?\nSincronizado con el servidor SQL\.");
             Assert.True(hora.Success, resultado[0]);
             Assert.Equal(strLlamada + ": " + hora.Groups[1].Value + " " + hora.Groups[2].Value, resultado[1].Trim());
+        }
+
+        [Fact]
+        public void SinPrivilegioParaCambiarLaHoraNoDiceQueSincronizo()
+        {
+            string[] resultado = Sincronizar("g", "setpriv --inh-caps=-sys_time --bounding-set=-sys_time ");
+
+            Assert.Matches(@"^En el servidor hoy es .*\r?\nNo se pudo cambiar la fecha/hora del equipo\.\r?\n$", resultado[0]);
+            Assert.Equal("", resultado[1]);
         }
     }
 }

@@ -224,44 +224,50 @@ namespace Clientes
                 // Each "<*>" ends one record; for nRegistro 2 this passes two terminators, leaving
                 // the reader on the third record's first line.
                 linea = Lector.ReadLine();
+                if (linea == null)
+                {
+                    // Fin del archivo: no hay registro nRegistro
+                    return bCorrecto;
+                }
                 if (linea == "<*>")
                 {
                     nRegistros++;
                 }   
             }
 
-            // An early "<*>" stops the read with false, keeping the fields read so far.
+            // An early "<*>" or the end of the file (null) stops the read with false, keeping
+            // the fields read so far.
             linea = Lector.ReadLine();
-            if (linea != "<*>")
+            if (linea != "<*>" && linea != null)
             {
                 m_strNombre = linea;
                 linea = Lector.ReadLine();
-                if (linea != "<*>")
+                if (linea != "<*>" && linea != null)
                 {
                     m_strNIF = linea;
                     linea = Lector.ReadLine();
-                    if (linea != "<*>")
+                    if (linea != "<*>" && linea != null)
                     {
                         m_strDireccion = linea;
                         linea = Lector.ReadLine();
-                        if (linea != "<*>")
+                        if (linea != "<*>" && linea != null)
                         {
                             m_strCodigoPostal = linea;
                             linea = Lector.ReadLine();
-                            if (linea != "<*>")
+                            if (linea != "<*>" && linea != null)
                             {
                                 m_strPoblacion = linea;
                                 linea = Lector.ReadLine();
-                                if (linea != "<*>")
+                                if (linea != "<*>" && linea != null)
                                 {
                                     m_strTelefono = linea;
                                     linea = Lector.ReadLine();
                                     // Lines beyond the sixth field are skipped up to the
                                     // terminator, so a record with extra lines still counts as
-                                    // read.
+                                    // read; one cut by the end of the file does not.
                                     if (linea != "<*>")
                                     {
-                                        while (linea != "<*>")
+                                        while (linea != "<*>" && linea != null)
                                         {
                                             linea = Lector.ReadLine();
                                             if (linea == "<*>")
@@ -351,7 +357,7 @@ namespace Clientes
         }
 
         /// <summary>
-        /// Hashes the NIF when present, otherwise the name.
+        /// Hashes the NIF when present, otherwise the name, ignoring case as the comparison does.
         /// </summary>
         public override int GetHashCode()
         {
@@ -369,7 +375,7 @@ namespace Clientes
                 cadenaHash = this.Nombre;
             }
             // Regresar el algoritmo normalizado para cadena de caracteres
-            return cadenaHash.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(cadenaHash);
         }
     }
 }

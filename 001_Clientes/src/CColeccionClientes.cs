@@ -13,8 +13,8 @@ namespace Clientes
         private string m_strArchivo;
 
         /// <summary>
-        /// Carga todos los registros del archivo. Leer no regresa nunca si se le pide un registro
-        /// más allá del último, así que antes se cuentan los terminadores "&lt;*&gt;".
+        /// Carga todos los registros del archivo. Antes se cuentan los terminadores "&lt;*&gt;"
+        /// para saber cuántos registros hay.
         /// </summary>
         public CColeccionClientes(string strArchivo)
         {

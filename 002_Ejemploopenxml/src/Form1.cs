@@ -133,7 +133,17 @@ namespace Ejemplo_openxml
 
             // The XML is built only after the connection opens, so a failed connection leaves
             // amigos.xml unwritten.
-            paqueteXML = ObtenerPaqueteXML();
+            try
+            {
+                paqueteXML = ObtenerPaqueteXML();
+            }
+            catch (Exception Error)
+            {
+                // amigos.xml no se pudo guardar
+                MessageBox.Show(Error.Message);
+                conexion.Close();
+                return;
+            }
 
             nombreProcedimiento = "InsertarEmpleado";
             comandoprocedimiento = new SqlCommand();
@@ -375,7 +385,17 @@ namespace Ejemplo_openxml
 
             string paqueteXML, nombreProcedimiento;
 
-            paqueteXML = ObtenerPaqueteXMLPedido();
+            try
+            {
+                paqueteXML = ObtenerPaqueteXMLPedido();
+            }
+            catch (Exception Error)
+            {
+                // pedido.xml no se pudo guardar
+                MessageBox.Show(Error.Message);
+                conexion.Close();
+                return;
+            }
 
             nombreProcedimiento = "InsertarPedido";
             comandoprocedimiento = new SqlCommand();

@@ -299,8 +299,8 @@ namespace empleados
                 {
 				m_BirthDate = System.DateTime.Parse( "1900/1/1",  null );
                 }
-			if( ( System.DateTime.MinValue > m_BirthDate ) ||
-                ( System.DateTime.MaxValue < m_BirthDate ) )
+			if( ( SqlDateTime.MinValue.Value > m_BirthDate ) ||
+                ( SqlDateTime.MaxValue.Value < m_BirthDate ) )
                 {
                 strMensaje = "El campo BirthDate no contiene " +
                              "una fecha válida";
@@ -312,8 +312,8 @@ namespace empleados
                 {
 				m_HireDate = System.DateTime.Parse( "1900/1/1",  null );
                 }
-			if( ( System.DateTime.MinValue > m_HireDate ) ||
-                ( System.DateTime.MaxValue < m_HireDate ) )
+			if( ( SqlDateTime.MinValue.Value > m_HireDate ) ||
+                ( SqlDateTime.MaxValue.Value < m_HireDate ) )
                 {
                 strMensaje = "El campo HireDate no contiene " +
                              "una fecha válida";
@@ -355,7 +355,8 @@ namespace empleados
 				{
 				// The file is read only when no photo is held yet, so a photo already loaded, for
 				// example by Leer, wins over PhotoPath. A path that is empty or names no existing
-				// file is skipped without error, and @Foto then goes as NULL.
+				// file is skipped without error, and @Foto then goes as NULL. The file is opened
+				// only for reading, so a read-only file or one another program reads will do.
 				if( m_PhotoPath != null )
 					{
 					if( m_PhotoPath.Length > 0 )
@@ -363,8 +364,17 @@ namespace empleados
 						if( System.IO.File.Exists( m_PhotoPath ) )
 							{
 							// Lectura del archivo
-							FileStream fs =
-								System.IO.File.Open( m_PhotoPath, FileMode.Open );
+							FileStream fs;
+							try
+								{
+								fs = System.IO.File.Open( m_PhotoPath, FileMode.Open, FileAccess.Read, FileShare.Read );
+								}
+							catch( Exception )
+								{
+								// Cerrar la conexión ya abierta antes de avisar del error
+								Conn.Close();
+								throw;
+								}
 							BinaryReader br = new BinaryReader( fs );
 							long byteTam = fs.Length;
 							m_Photo = new SqlBinary( br.ReadBytes( (int)byteTam ) );
@@ -519,7 +529,7 @@ namespace empleados
 			// Salidas
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Apellido", 
-					SqlDbType.VarChar, 20,
+					SqlDbType.NVarChar, 20,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"LastName",
@@ -529,7 +539,7 @@ namespace empleados
 			// value. Each size here bounds the text that comes back for that field.
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Nombre", 
-					SqlDbType.VarChar, 10,
+					SqlDbType.NVarChar, 10,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"FirstName",
@@ -537,7 +547,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Cargo", 
-					SqlDbType.VarChar, 30,
+					SqlDbType.NVarChar, 30,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Title",
@@ -545,7 +555,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@TratoCortesia", 
-					SqlDbType.VarChar, 25,
+					SqlDbType.NVarChar, 25,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"TitleOfCourtesy",
@@ -568,7 +578,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Direccion", 
-					SqlDbType.VarChar, 60,
+					SqlDbType.NVarChar, 60,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Address",
@@ -576,7 +586,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Poblacion", 
-					SqlDbType.VarChar, 15,
+					SqlDbType.NVarChar, 15,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"City",
@@ -584,7 +594,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Provincia", 
-					SqlDbType.VarChar, 15,
+					SqlDbType.NVarChar, 15,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Region",
@@ -592,7 +602,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@CodigoPost", 
-					SqlDbType.VarChar, 10,
+					SqlDbType.NVarChar, 10,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"PostalCode",
@@ -600,7 +610,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Pais", 
-					SqlDbType.VarChar, 15,
+					SqlDbType.NVarChar, 15,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Country",
@@ -608,7 +618,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@TelFijo", 
-					SqlDbType.VarChar, 24,
+					SqlDbType.NVarChar, 24,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"HomePhone",
@@ -616,7 +626,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Extension", 
-					SqlDbType.VarChar, 24,
+					SqlDbType.NVarChar, 24,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Extension",
@@ -632,7 +642,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@ArchivoImagen", 
-					SqlDbType.VarChar, 255,
+					SqlDbType.NVarChar, 255,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"PhotoPath",
@@ -647,10 +657,12 @@ namespace empleados
 			try
 				{
 				Comm.ExecuteNonQuery();
-				bSeLeeFilaTabla = true;
+				// Sin fila con ese identificador @Apellido vuelve NULL (LastName no admite NULL)
+				bSeLeeFilaTabla = ( Comm.Parameters[ 1 ].Value != DBNull.Value );
 				}
 			catch( SqlException Ex )
 				{
+				Conn.Close();
 				strMensaje = Ex.Message;
 				throw new CExcepcionEmpleado( strMensaje, Ex.Number, 16, Nivel.NivelTransactSQL );
 				}
@@ -660,7 +672,7 @@ namespace empleados
 			SqlBinary binFoto;
 			// The photo comes from a separate query, because the procedure has no photo output. A
 			// failed photo read gives SqlBinary.Null instead of an error.
-			binFoto = LeerFoto( m_EmployeeID, Conn );
+			binFoto = LeerFoto( m_EmployeeID, Conn, null );
 			m_Photo = binFoto;			
 
 
@@ -720,7 +732,7 @@ namespace empleados
 		/*======================================================
 		=		UTILIZAR CON TRANSACCION		=
 		/*=====================================================*/
-		public bool Leer( SqlConnection Conn )
+		public bool Leer( SqlConnection Conn, SqlTransaction trans = null )
 			{
 			SqlCommand Comm;
 			string compint, strMensaje;
@@ -741,6 +753,8 @@ namespace empleados
 			// almacenado que se ejecutará en la base de datos
 			Comm = new SqlCommand();
 			Comm.Connection = Conn;
+			// Las órdenes dentro de la transacción del que llama han de ir en ella
+			Comm.Transaction = trans;
 			compint = "procLeerEmpleado ";
 			
 			// Entradas
@@ -755,7 +769,7 @@ namespace empleados
 			// Salidas
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Apellido", 
-					SqlDbType.VarChar, 20,
+					SqlDbType.NVarChar, 20,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"LastName",
@@ -763,7 +777,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Nombre", 
-					SqlDbType.VarChar, 10,
+					SqlDbType.NVarChar, 10,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"FirstName",
@@ -771,7 +785,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Cargo", 
-					SqlDbType.VarChar, 30,
+					SqlDbType.NVarChar, 30,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Title",
@@ -779,7 +793,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@TratoCortesia", 
-					SqlDbType.VarChar, 25,
+					SqlDbType.NVarChar, 25,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"TitleOfCourtesy",
@@ -802,7 +816,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Direccion", 
-					SqlDbType.VarChar, 60,
+					SqlDbType.NVarChar, 60,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Address",
@@ -810,7 +824,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Poblacion", 
-					SqlDbType.VarChar, 15,
+					SqlDbType.NVarChar, 15,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"City",
@@ -818,7 +832,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Provincia", 
-					SqlDbType.VarChar, 15,
+					SqlDbType.NVarChar, 15,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Region",
@@ -826,7 +840,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@CodigoPost", 
-					SqlDbType.VarChar, 10,
+					SqlDbType.NVarChar, 10,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"PostalCode",
@@ -834,7 +848,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Pais", 
-					SqlDbType.VarChar, 15,
+					SqlDbType.NVarChar, 15,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Country",
@@ -842,7 +856,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@TelFijo", 
-					SqlDbType.VarChar, 24,
+					SqlDbType.NVarChar, 24,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"HomePhone",
@@ -850,7 +864,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@Extension", 
-					SqlDbType.VarChar, 24,
+					SqlDbType.NVarChar, 24,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"Extension",
@@ -866,7 +880,7 @@ namespace empleados
 
 			Comm.Parameters.Add( new SqlParameter( 
 					"@ArchivoImagen", 
-					SqlDbType.VarChar, 255,
+					SqlDbType.NVarChar, 255,
 					ParameterDirection.Output, false,
 					(byte)0, (byte)0,
 					"PhotoPath",
@@ -881,7 +895,8 @@ namespace empleados
 			try
 				{
 				Comm.ExecuteNonQuery();
-				bSeLeeFilaTabla = true;
+				// Sin fila con ese identificador @Apellido vuelve NULL (LastName no admite NULL)
+				bSeLeeFilaTabla = ( Comm.Parameters[ 1 ].Value != DBNull.Value );
 				}
 			catch( SqlException Ex )
 				{
@@ -892,7 +907,7 @@ namespace empleados
 
 			// Recuperar Photo mediante consulta
 			SqlBinary binFoto;
-			binFoto = LeerFoto( m_EmployeeID, Conn );
+			binFoto = LeerFoto( m_EmployeeID, Conn, trans );
 			m_Photo = binFoto;			
 
 
@@ -951,7 +966,7 @@ namespace empleados
 		/*					LeerFoto()					    */
 		/*====================================================================*/
 		private SqlBinary
-		LeerFoto( int nIDEmpleado, SqlConnection conn )
+		LeerFoto( int nIDEmpleado, SqlConnection conn, SqlTransaction trans )
 			{
 			SqlCommand cmd;
 			SqlDataReader dr;
@@ -966,6 +981,7 @@ namespace empleados
 
 			// Llenar sus propiedades con los valores necesarios
 			cmd.Connection = conn;
+			cmd.Transaction = trans;
 			cmd.CommandText = "get_fotoempleado";
 			cmd.CommandType = CommandType.StoredProcedure;
 
@@ -977,9 +993,8 @@ namespace empleados
 			try{ dr = cmd.ExecuteReader(); }
 			catch( SqlException e )
 				{
-				// Cerrar la conexión si se ha producido error
+				// La conexión es del que llama, que la cierra: se deja abierta
 				string strMensaje = e.Message;
-				conn.Close();
 				return( binFoto );
 				}
 
@@ -2180,7 +2195,17 @@ namespace empleados
 
 			// Cargar el objeto XML completo
 			xdocumento = new XmlDocument();
-			xdocumento.Load( r );
+			try
+				{
+				xdocumento.Load( r );
+				}
+			catch( XmlException )
+				{
+				// Sin fila no hay elemento raíz: cerrar antes de avisar del error
+				r.Close();
+				Conn.Close();
+				throw;
+				}
 			r.Close();
 			
 			// Rescatar el contenido como cadena de texto

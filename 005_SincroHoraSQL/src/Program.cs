@@ -9,7 +9,7 @@ namespace SincroHoraSQL
     {
         //Para establecer la fecha/hora del equipo global
         [DllImport("kernel32.dll")]
-        private static extern void SetSystemTime(ref SYSTEMTIME lpSystemTime);
+        private static extern uint SetSystemTime(ref SYSTEMTIME lpSystemTime);
         //Para establecer la fecha/hora del equipo local
         [DllImport("kernel32.dll")]
         private static extern uint SetLocalTime(ref SYSTEMTIME lpSystemTime);
@@ -79,15 +79,20 @@ namespace SincroHoraSQL
             resultado = string.Format(resultado, fechaHora.wYear, fechaHora.wMonth, fechaHora.wDay, fechaHora.wHour, fechaHora.wMinute, fechaHora.wSecond);
             Console.WriteLine(resultado);
 
+            uint cambiado = 0;
             switch (global)
             {
                 // SetLocalTime treats the fields as local time; SetSystemTime treats them as UTC.
-                // The return values are ignored, so the success message prints even if the clock
-                // was not changed.
-                case 0: SetLocalTime(ref fechaHora);
+                // Both return 0 when the clock was not changed, for example without the privilege.
+                case 0: cambiado = SetLocalTime(ref fechaHora);
                     break;
-                case 1: SetSystemTime(ref fechaHora);
+                case 1: cambiado = SetSystemTime(ref fechaHora);
                     break;
+            }
+            if (cambiado == 0)
+            {
+                Console.WriteLine("No se pudo cambiar la fecha/hora del equipo.");
+                return;
             }
 
             Console.WriteLine("Sincronizado con el servidor SQL.");
